@@ -21,7 +21,7 @@ namespace ZalneNix
         static string getIDMExePath()
         {
             string programfilesx64 = Environment.ExpandEnvironmentVariables("%ProgramW6432%");//C:\Program Files
-            string programfilesx86 = Environment.ExpandEnvironmentVariables("%ProgramFiles(x86)%");//C:\Program Files(x86)
+            string programfilesx86 = Environment.ExpandEnvironmentVariables("%ProgramFiles(x86)%");//C:\Program Files (x86)
 
             //default dir for x64-x86 exe                  
             if (File.Exists(programfilesx86 + "\\Internet Download Manager\\IDMan.exe"))
